@@ -1,0 +1,17 @@
+namespace App.Core {
+    
+    
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "17.0.0.0")]
+    internal sealed class AppSettings : global::System.Configuration.ApplicationSettingsBase {
+        
+        private static AppSettings defaultInstance = ((AppSettings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new AppSettings())));
+        
+        [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+        public static AppSettings Default {
+            get {
+                return defaultInstance;
+            }
+        }
+    }
+}
