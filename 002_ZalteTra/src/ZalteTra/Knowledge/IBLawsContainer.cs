@@ -1,6 +1,5 @@
 using Microsoft.Office.Interop.Word;
 using Microsoft.Office.Tools;
-using Microsoft.Office.Tools.Word;
 using Resources2;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
