@@ -12,7 +12,7 @@ namespace Tests
     public class StyleScannerTests
     {
         /// <summary>
-        /// Word as the host starts it, with the add-in loaded and doc as the active document.
+        /// Word as the host starts it, with the add-in loaded and the document at path (or a blank one) active.
         /// </summary>
         private static Document Open(string path = null)
         {
@@ -81,6 +81,7 @@ namespace Tests
             StyleScanner.CollectStyleNames(bw, 10, 20);
             bw.CancelAsync();
 
+            // Two pictures, a comment and the document's one section: 2.5 a step, floored, then max.
             Assert.Equal(new[] { 10, 12, 15, 17, 20, 20 }, progress);
             Assert.Null(StyleScanner.CollectStyleNames(bw, 10, 20));
         }
