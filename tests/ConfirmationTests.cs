@@ -4,6 +4,7 @@ using Resources;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
@@ -37,6 +38,24 @@ namespace Tests
             var table = Assert.Single(tables);
             Assert.Equal(new[] { "截止日期", "贵公司欠", "欠贵公司", "备注" }, table.Value);
             Assert.Equal("往来款项（应收_应付）", ExcelHelper.MakeValidExcelSheetName(table.Key));
+        }
+
+        [Fact]
+        public void ATableThatOpensTheDocumentHasNoTitleAndIsLeftOut()
+        {
+            string path = Path.GetTempFileName();
+            using (var zip = new ZipArchive(File.Create(path), ZipArchiveMode.Create))
+            using (var writer = new StreamWriter(zip.CreateEntry("word/document.xml").Open()))
+            {
+                string table = "<w:tbl><w:tr><w:tc><w:p><w:r><w:t>#TABLE#</w:t></w:r></w:p></w:tc></w:tr></w:tbl>";
+                writer.Write("<w:document xmlns:w=\"http://schemas.openxmlformats.org/wordprocessingml/2006/main\"><w:body>"
+                    + table + "<w:p><w:r><w:t>明细</w:t></w:r></w:p>" + table + "</w:body></w:document>");
+            }
+            Document doc = new Application().Documents.Open(path);
+            File.Delete(path);
+
+            Assert.Equal(new Dictionary<string, int> { { "明细", 2 } }, WordHelper.FindTableIndexes(StringTable.GetString64(), doc));
+            Assert.Equal(new[] { "明细" }, WordHelper.FindMatchingTables(StringTable.GetString64(), doc).Keys);
         }
 
         [Fact]

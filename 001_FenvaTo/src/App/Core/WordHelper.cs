@@ -25,12 +25,18 @@ namespace App.Core
             Word.Documents documents = word.Documents;;
            
             string content;
-            Word._Document doc = documents.Open(filePath);
-            content = doc.Content.Text;
-
             object optionalValue = Type.Missing;
-            doc.Close(ref optionalValue, ref optionalValue, ref optionalValue);
-            word.Quit(ref optionalValue, ref optionalValue, ref optionalValue);
+            try
+            {
+                Word._Document doc = documents.Open(filePath);
+                content = doc.Content.Text;
+
+                doc.Close(ref optionalValue, ref optionalValue, ref optionalValue);
+            }
+            finally
+            {
+                word.Quit(ref optionalValue, ref optionalValue, ref optionalValue);
+            }
 
             string[] variableNames = WordHelper.ParseValues(content);
 
@@ -71,14 +77,21 @@ namespace App.Core
             var app = Marshal.GetTypeFromCLSID(new Guid(StringTable.GetString71()));
             Microsoft.Office.Interop.Word.Application application =(Microsoft.Office.Interop.Word.Application) Activator.CreateInstance(app);
             Microsoft.Office.Interop.Word.Documents documents = application.Documents;
-            Microsoft.Office.Interop.Word.Document doc =
-                documents.Open(filePath);
+            try
+            {
+                Microsoft.Office.Interop.Word.Document doc =
+                    documents.Open(filePath);
 
-            Dictionary<string, List<string>> values =
-                WordHelper.FindMatchingTables(header, doc);
-            ((Word._Document)doc).Close();
-            ((Word._Application)application).Quit();
-            return values;
+                Dictionary<string, List<string>> values =
+                    WordHelper.FindMatchingTables(header, doc);
+                ((Word._Document)doc).Close();
+                return values;
+            }
+            finally
+            {
+                // Quitting also closes a document left open when opening or matching failed.
+                ((Word._Application)application).Quit();
+            }
         }
 
         /// <summary>
@@ -95,7 +108,7 @@ namespace App.Core
             {
                 Word.Table table = wordTables[i];
                 Word.Range title_range = table.Range;
-                string title = title_range.Previous(Word.WdUnits.wdParagraph).Text.Trim();
+                string title = title_range.Previous(Word.WdUnits.wdParagraph)?.Text.Trim();
                 if (!string.IsNullOrEmpty(title))
                 {
                     bool contains = false;
@@ -137,7 +150,7 @@ namespace App.Core
             foreach (Word.Table table in wordTables)
             {
                 Word.Range title_range = table.Range;
-                string title = title_range.Previous(Word.WdUnits.wdParagraph).Text.Trim();
+                string title = title_range.Previous(Word.WdUnits.wdParagraph)?.Text.Trim();
                 if (!string.IsNullOrEmpty(title))
                 {
                     bool contains = false;

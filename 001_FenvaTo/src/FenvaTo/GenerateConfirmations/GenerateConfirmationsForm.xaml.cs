@@ -49,9 +49,8 @@ namespace FenvaTo.GenerateConfirmations
                 return;
             }
 
-            if (templateComboBox.SelectedItem != null && !string.IsNullOrEmpty(outputPathText.Text))
+            if (templateComboBox.SelectedItem != null && !string.IsNullOrEmpty(outputPathText.Text) && this.DoConfirmGenerationTask())
             {
-                this.DoConfirmGenerationTask();
                 // Opens the copy in the output folder rather than the bundled original, so edits
                 // land in the file later read by the generators.
                 Process.Start(Path.Combine(outputPathText.Text, this.GetWordFileName()));
@@ -71,8 +70,13 @@ namespace FenvaTo.GenerateConfirmations
                 return;
             }
 
+            // With no template selected, or when its copy failed, there is nothing to read.
+            if (!this.DoConfirmGenerationTask())
+            {
+                return;
+            }
+
             this.DoStatusBarInfo(StringTable.GetString61(), true);
-            this.DoConfirmGenerationTask();
             string filePath = Path.Combine(outputPathText.Text, this.GetWordFileName());
 
             // Placeholder names are read from the output-folder copy, so the sheet reflects the
@@ -172,6 +176,12 @@ namespace FenvaTo.GenerateConfirmations
                 return;
             }
 
+            // Each document is copied from the template in the output folder, so it must be there.
+            if (!this.DoConfirmGenerationTask())
+            {
+                return;
+            }
+
             this.DoStatusBarInfo(StringTable.GetString67(), true);
 
             string dirMarker = StringTable.GetString68();
@@ -226,49 +236,55 @@ namespace FenvaTo.GenerateConfirmations
                 // cannot carry into the next.
                 Microsoft.Office.Interop.Word._Application word = (Microsoft.Office.Interop.Word._Application)Activator.CreateInstance(app);
 
-                var documents = word.Documents;
-
-                Microsoft.Office.Interop.Word.Document doc = documents.Open(dest);
-
-                WordHelper.ReplacePlaceholders(doc, keyValuePair.Value, StringTable.GetString72(), StringTable.GetString73());
-
-                // find tables
-                Dictionary<string, int> tables = WordHelper.FindTableIndexes(StringTable.GetString64(), doc);
-
-                Dictionary<int, string[,]> values = new Dictionary<int, string[,]>();
-
-                // fetch table values from excel sheets
-                foreach (KeyValuePair<string, int> kv in tables)
+                try
                 {
-                    string valid_key = ExcelHelper.MakeValidExcelSheetName(kv.Key);
-                    foreach (Microsoft.Office.Interop.Excel.Worksheet sheet in excel.ActiveWorkbook.Sheets)
+                    var documents = word.Documents;
+
+                    Microsoft.Office.Interop.Word.Document doc = documents.Open(dest);
+
+                    WordHelper.ReplacePlaceholders(doc, keyValuePair.Value, StringTable.GetString72(), StringTable.GetString73());
+
+                    // find tables
+                    Dictionary<string, int> tables = WordHelper.FindTableIndexes(StringTable.GetString64(), doc);
+
+                    Dictionary<int, string[,]> values = new Dictionary<int, string[,]>();
+
+                    // fetch table values from excel sheets
+                    foreach (KeyValuePair<string, int> kv in tables)
                     {
-                        if (sheet.Name == valid_key)
+                        string valid_key = ExcelHelper.MakeValidExcelSheetName(kv.Key);
+                        foreach (Microsoft.Office.Interop.Excel.Worksheet sheet in excel.ActiveWorkbook.Sheets)
                         {
-                            // Only the rows whose column 1 equals this row's key are taken, which
-                            // links table rows to the main row.
-                            string[,] _values = ExcelHelper.FilterRowsByValue(sheet, 1, keyValuePair.Key);
-                            values.Add(kv.Value, _values);
+                            if (sheet.Name == valid_key)
+                            {
+                                // Only the rows whose column 1 equals this row's key are taken, which
+                                // links table rows to the main row.
+                                string[,] _values = ExcelHelper.FilterRowsByValue(sheet, 1, keyValuePair.Key);
+                                values.Add(kv.Value, _values);
+                            }
                         }
                     }
+
+                    // replace tables
+                    WordHelper.FillTables(doc, values);
+
+                    // replace structured contents
+                    Dictionary<string, string> files = new Dictionary<string, string>
+                    {
+                        {StringTable.GetString74(), StringTable.GetString1()},
+                    };
+                    // Runs after FillTables so that markers inside the copied table rows are replaced
+                    // as well.
+                    WordHelper.ReplacePlaceholders(doc, files, StringTable.GetString75(), StringTable.GetString75());
+
+                    doc.Save();
+
+                    ((Microsoft.Office.Interop.Word._Document)doc).Close();
                 }
-
-                // replace tables
-                WordHelper.FillTables(doc, values);
-
-                // replace structured contents
-                Dictionary<string, string> files = new Dictionary<string, string>
+                finally
                 {
-                    {StringTable.GetString74(), StringTable.GetString1()},
-                };
-                // Runs after FillTables so that markers inside the copied table rows are replaced
-                // as well.
-                WordHelper.ReplacePlaceholders(doc, files, StringTable.GetString75(), StringTable.GetString75());
-
-                doc.Save();
-
-                ((Microsoft.Office.Interop.Word._Document)doc).Close();
-                word.Quit();
+                    word.Quit();
+                }
             }
 
             this.DoStatusBarInfo(StringTable.GetString76(), false);
@@ -285,9 +301,9 @@ namespace FenvaTo.GenerateConfirmations
         /// <summary>
         /// Copies the bundled template from the add-in's base directory into dstDir, creating the
         /// folder if needed. An existing copy is kept untouched, so user edits to it survive
-        /// repeated calls.
+        /// repeated calls. Returns false when the copy failed.
         /// </summary>
-        private void DoConfirmGenerationTask(string fileName, string dstDir)
+        private bool DoConfirmGenerationTask(string fileName, string dstDir)
         {
             try
             {
@@ -302,7 +318,7 @@ namespace FenvaTo.GenerateConfirmations
 
                 if (File.Exists(dst))
                 {
-                    return;
+                    return true;
                 }
 
                 // The overwrite flag never takes effect here, because an existing dst already
@@ -312,19 +328,24 @@ namespace FenvaTo.GenerateConfirmations
             catch (Exception ex)
             {
                 System.Windows.MessageBox.Show(StringTable.GetString79() + ex.Message);
+                return false;
             }
+
+            return true;
         }
 
         /// <summary>
         /// Does nothing unless a template is selected, an output folder is set and the template
-        /// name is non-empty.
+        /// name is non-empty. Returns whether the template's copy is in the output folder.
         /// </summary>
-        private void DoConfirmGenerationTask()
+        private bool DoConfirmGenerationTask()
         {
             if (templateComboBox.SelectedItem != null && !string.IsNullOrEmpty(outputPathText.Text) && !string.IsNullOrEmpty(this.GetWordFileName()))
             {
-                this.DoConfirmGenerationTask(this.GetWordFileName(), outputPathText.Text);
+                return this.DoConfirmGenerationTask(this.GetWordFileName(), outputPathText.Text);
             }
+
+            return false;
         }
 
         /// <summary>

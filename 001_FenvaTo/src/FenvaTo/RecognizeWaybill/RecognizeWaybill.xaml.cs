@@ -62,8 +62,9 @@ namespace FenvaTo.RecognizeWaybill
                 }
                 
                 // Every item in the list is recognized again, including ones that already
-                // succeeded earlier, one request at a time in list order.
-                foreach(var item in TaskItems)
+                // succeeded earlier, one request at a time in list order. The loop walks a copy, so
+                // files picked while it still runs do not break it.
+                foreach(var item in TaskItems.ToList())
                 {
                     await RecognizeWaybillItem(item);
                 }
@@ -171,7 +172,7 @@ namespace FenvaTo.RecognizeWaybill
                 taskItem.Status = "识别中";
 
                 // 1. 创建RestClient实例
-                var client = new RestClient(new RestClientOptions("http://203.0.113.10:39010") { MaxTimeout = -1 }, configureSerialization: null);
+                using var client = new RestClient(new RestClientOptions("http://203.0.113.10:39010") { MaxTimeout = -1 }, configureSerialization: null);
 
                 // 2. 创建请求对象
                 var request = new RestRequest("/api/scan", Method.Post);
@@ -192,30 +193,38 @@ namespace FenvaTo.RecognizeWaybill
                 // the item as failed and keeps the fields it already had.
                 if (response.StatusCode == System.Net.HttpStatusCode.OK)
                 {
-                    // 解析JSON
-                    JObject Response=JObject.Parse(response.Content);
-
-                    // 获取code字段
-                    if(Response["code"].ToString()=="1")
+                    try
                     {
-                        // The data field is turned back into text and parsed again, so it can be
-                        // nested JSON or a JSON string.
-                        JObject Data=JObject.Parse(Response["data"].ToString());
+                        // 解析JSON
+                        JObject Response=JObject.Parse(response.Content);
 
-                        taskItem.Status = "识别成功";
-                        // Each field takes the first entry of the first direction; if the response
-                        // lacks any of these arrays or keys, the indexing throws instead of
-                        // marking the item as failed.
-                        taskItem.OrderNumber=Data["direction"][0]["waybillNoInfo"][0]["text"].ToString();
-                        taskItem.RecipientName=Data["direction"][0]["consigneeName"][0]["text"].ToString();
-                        taskItem.RecipientAddress=Data["direction"][0]["consigneeAddress"][0]["text"].ToString();
-                        taskItem.RecipientPhone=Data["direction"][0]["consigneePhone"][0]["text"].ToString();
-                        taskItem.SenderName=Data["direction"][0]["consignerName"][0]["text"].ToString();
-                        taskItem.SenderAddress=Data["direction"][0]["consignerAddress"][0]["text"].ToString();
-                        taskItem.SenderPhone=Data["direction"][0]["consignerPhone"][0]["text"].ToString();
+                        // 获取code字段
+                        if(Response["code"].ToString()=="1")
+                        {
+                            // The data field is turned back into text and parsed again, so it can be
+                            // nested JSON or a JSON string.
+                            JObject Data=JObject.Parse(Response["data"].ToString());
+
+                            taskItem.Status = "识别成功";
+                            // Each field takes the first entry of the first direction; if the response
+                            // lacks any of these arrays or keys, the indexing throws and the catch
+                            // below marks the item as failed.
+                            taskItem.OrderNumber=Data["direction"][0]["waybillNoInfo"][0]["text"].ToString();
+                            taskItem.RecipientName=Data["direction"][0]["consigneeName"][0]["text"].ToString();
+                            taskItem.RecipientAddress=Data["direction"][0]["consigneeAddress"][0]["text"].ToString();
+                            taskItem.RecipientPhone=Data["direction"][0]["consigneePhone"][0]["text"].ToString();
+                            taskItem.SenderName=Data["direction"][0]["consignerName"][0]["text"].ToString();
+                            taskItem.SenderAddress=Data["direction"][0]["consignerAddress"][0]["text"].ToString();
+                            taskItem.SenderPhone=Data["direction"][0]["consignerPhone"][0]["text"].ToString();
+                        }
+                        else
+                        {
+                            taskItem.Status = "识别失败";
+                        }
                     }
-                    else
+                    catch (Exception)
                     {
+                        // A body that is not JSON, or lacks a field read above, is a failed recognition.
                         taskItem.Status = "识别失败";
                     }
                 }
