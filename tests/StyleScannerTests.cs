@@ -35,11 +35,12 @@ namespace Tests
             doc.InlineShapes.AddPicture("scan.png").Range.Style = doc.Styles.Add("Picture");
             Styled(doc.Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 0, 0, 100, 50).TextFrame.TextRange, "注", doc.Styles.Add("Box"));
             Styled(doc.Sections[1].Headers[WdHeaderFooterIndex.wdHeaderFooterPrimary].Range, "页眉", doc.Styles.Add("Page Header"));
-            doc.Comments.Add(doc.Paragraphs[1].Range, "check");
+            doc.Comments.Add(doc.Paragraphs[1].Range, "check").Range.Style = doc.Styles.Add("Remark");
 
             HashSet<string> names = StyleScanner.CollectStyleNames(null, 0, 100);
 
-            Assert.Equal(new[] { "Box", "Normal", "Page Header", "Picture", "Table Grid", "Title" }, names.OrderBy(n => n));
+            // The comment's own text counts; the title it is on does not, as the main text is not walked here.
+            Assert.Equal(new[] { "Box", "Normal", "Page Header", "Picture", "Remark", "Table Grid" }, names.OrderBy(n => n));
         }
 
         [Fact]
@@ -62,7 +63,7 @@ namespace Tests
         {
             Document doc = Open();
             Styled(doc.Sections[1].Headers[WdHeaderFooterIndex.wdHeaderFooterPrimary].Range, "页眉", doc.Styles.Add("Quote"));
-            doc.Comments.Add(Styled(doc.Paragraphs[1].Range, "引文", doc.Styles.Add("Quote_Char")), "check");
+            doc.Comments.Add(doc.Paragraphs[1].Range, "引文").Range.Style = doc.Styles.Add("Quote_Char");
 
             Assert.Equal(new[] { "Quote" }, StyleScanner.CollectStyleNames(null, 0, 100));
         }

@@ -158,7 +158,7 @@ namespace Microsoft.Office.Interop.Word
             InlineShapes = new InlineShapes(Normal);
             Shapes = new Shapes(Normal);
             Sections = new OfficeCollection<Section>(new List<Section> { new Section(Normal) });
-            Comments = new Comments();
+            Comments = new Comments(Normal);
         }
 
         internal Style Normal { get; }
@@ -666,16 +666,19 @@ namespace Microsoft.Office.Interop.Word
 
     public class Comments : OfficeCollection<Comment>
     {
-        internal Comments() : base(new List<Comment>())
+        private readonly Style normal;
+
+        internal Comments(Style normal) : base(new List<Comment>())
         {
+            this.normal = normal;
         }
 
         /// <summary>
-        /// A comment on Range; the comment's own text is not kept.
+        /// A comment on Range whose own text is Text, in the Normal style; the range it is on is not kept.
         /// </summary>
         public Comment Add(Range Range, object Text)
         {
-            Comment comment = new Comment(Range);
+            Comment comment = new Comment(new Range(null, "", Convert.ToString(Text), normal));
             Items.Add(comment);
             return comment;
         }
@@ -683,12 +686,15 @@ namespace Microsoft.Office.Interop.Word
 
     public class Comment
     {
-        internal Comment(Range scope)
+        internal Comment(Range range)
         {
-            Scope = scope;
+            Range = range;
         }
 
-        public Range Scope { get; }
+        /// <summary>
+        /// The comment's own text.
+        /// </summary>
+        public Range Range { get; }
     }
 
     public class Styles : OfficeCollection<Style>

@@ -181,7 +181,7 @@ namespace DocumentStyles
                 count++;
                 barValue += percentage;
                 bw?.ReportProgress((int)Math.Floor(barValue), "Примітки: " + count.ToString() + " з " + commentsTotal.ToString() + " оброблено.");
-                foreach (Microsoft.Office.Interop.Word.Range character in comment.Scope.Characters)
+                foreach (Microsoft.Office.Interop.Word.Range character in comment.Range.Characters)
                 {
                     Microsoft.Office.Interop.Word.Style s = character.Style;
                     if (s != null)

@@ -138,13 +138,14 @@ namespace ZalteTra.StyleManager
         private void bw_DoWork(object sender, DoWorkEventArgs e)
         {
             // A null result means the scan was cancelled. The worker is then reported as cancelled
-            // instead of completing with data.
-            Styles = DocumentStyles.StyleScanner.GetWordStyles(bw, 0, 100);
-            if (Styles == null)
+            // instead of completing with data, and Styles keeps its collection.
+            ObservableCollection<StyleInfo> scannedStyles = DocumentStyles.StyleScanner.GetWordStyles(bw, 0, 100);
+            if (scannedStyles == null)
             {
                 e.Cancel = true;
                 return;
             }
+            Styles = scannedStyles;
 
             if (bw.CancellationPending)
             {
@@ -194,6 +195,7 @@ namespace ZalteTra.StyleManager
         void bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             progressBar.Visibility = Visibility.Hidden;
+            ShowError(e);
             // The filter is applied again after a scan because the collection instance was
             // replaced, and a filter belongs to the default view of a specific collection.
             FileterStyles();
@@ -203,9 +205,11 @@ namespace ZalteTra.StyleManager
 
         void DeleteProcess_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            List<string> deletedStyleNames = e.Result as List<string>;
+            // A cancelled or failed run has no result to read.
+            List<string> deletedStyleNames = e.Cancelled || e.Error != null ? new List<string>() : e.Result as List<string>;
 
             progressBar.Visibility = Visibility.Hidden;
+            ShowError(e);
             foreach (string styleName in deletedStyleNames)
             {
                 // Rows are matched by name. When no row matches, Remove receives null and the
@@ -248,6 +252,14 @@ namespace ZalteTra.StyleManager
 
             progressBar.Visibility = Visibility.Visible;
             bw.RunWorkerAsync(stylesToDelete);
+        }
+
+        private void ShowError(RunWorkerCompletedEventArgs e)
+        {
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message, "Style Manager", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
 
         private void btnEnabled(bool isEnabled)
