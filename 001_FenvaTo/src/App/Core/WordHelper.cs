@@ -20,9 +20,9 @@ namespace App.Core
         /// </summary>
         internal static string[] ReadDocumentValues(string filePath)
         {
-            var app = Marshal.GetTypeFromCLSID(new Guid(StringTable.GetString71()));
-            Word._Application word =(Word.Application)Activator.CreateInstance(app);
-            Word.Documents documents = word.Documents;;
+            var wordType = Marshal.GetTypeFromCLSID(new Guid(StringTable.GetString71()));
+            Word._Application word =(Word.Application)Activator.CreateInstance(wordType);
+            Word.Documents documents = word.Documents;
            
             string content;
             object optionalValue = Type.Missing;
@@ -38,9 +38,7 @@ namespace App.Core
                 word.Quit(ref optionalValue, ref optionalValue, ref optionalValue);
             }
 
-            string[] variableNames = WordHelper.ParseValues(content);
-
-            return variableNames;
+            return WordHelper.ParseValues(content);
         }
 
         /// <summary>
@@ -67,19 +65,17 @@ namespace App.Core
             // Shrinks the array to the names actually kept, since empty matches left unused slots
             // at the end.
             Array.Resize(ref variableNames, valid_cnt);
-            variableNames = (new HashSet<string>(variableNames)).ToArray();
-
-            return variableNames;
+            return new HashSet<string>(variableNames).ToArray();
         }
 
         internal static Dictionary<string, List<string>> ReadTablesFromDocument(string filePath, string header)
         {
-            var app = Marshal.GetTypeFromCLSID(new Guid(StringTable.GetString71()));
-            Microsoft.Office.Interop.Word.Application application =(Microsoft.Office.Interop.Word.Application) Activator.CreateInstance(app);
-            Microsoft.Office.Interop.Word.Documents documents = application.Documents;
+            var wordType = Marshal.GetTypeFromCLSID(new Guid(StringTable.GetString71()));
+            Word.Application application =(Word.Application) Activator.CreateInstance(wordType);
+            Word.Documents documents = application.Documents;
             try
             {
-                Microsoft.Office.Interop.Word.Document doc =
+                Word.Document doc =
                     documents.Open(filePath);
 
                 Dictionary<string, List<string>> values =
@@ -107,8 +103,7 @@ namespace App.Core
             for (int i = 1; i <= count; i++)
             {
                 Word.Table table = wordTables[i];
-                Word.Range title_range = table.Range;
-                string title = title_range.Previous(Word.WdUnits.wdParagraph)?.Text.Trim();
+                string title = table.Range.Previous(Word.WdUnits.wdParagraph)?.Text.Trim();
                 if (!string.IsNullOrEmpty(title))
                 {
                     bool contains = false;
@@ -146,11 +141,9 @@ namespace App.Core
             Dictionary<string, List<string>> tables = new Dictionary<string, List<string>>();
 
             Word.Tables wordTables = doc.Tables;
-            int count = wordTables.Count;
             foreach (Word.Table table in wordTables)
             {
-                Word.Range title_range = table.Range;
-                string title = title_range.Previous(Word.WdUnits.wdParagraph)?.Text.Trim();
+                string title = table.Range.Previous(Word.WdUnits.wdParagraph)?.Text.Trim();
                 if (!string.IsNullOrEmpty(title))
                 {
                     bool contains = false;
@@ -212,9 +205,7 @@ namespace App.Core
         {
             foreach (int i in values.Keys)
             {
-                Table table = doc.Tables[i];
-                string[,] val = values[i];
-                WordHelper.FillTable(table, val);
+                WordHelper.FillTable(doc.Tables[i], values[i]);
             }
         }
 
@@ -258,8 +249,6 @@ namespace App.Core
                     table.Rows.Add(ref row_obj);
                 }
             }
-
-            rows = val.GetLength(0);
 
             // fill the table
             for (int i = 0; i < rows; i++)
