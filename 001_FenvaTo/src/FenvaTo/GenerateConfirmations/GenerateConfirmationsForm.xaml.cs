@@ -49,7 +49,7 @@ namespace FenvaTo.GenerateConfirmations
                 return;
             }
 
-            if (templateComboBox.SelectedItem != null && !string.IsNullOrEmpty(outputPathText.Text) && this.DoConfirmGenerationTask())
+            if (templateComboBox.SelectedItem != null && !string.IsNullOrEmpty(outputPathText.Text) && this.CopyTemplate())
             {
                 // Opens the copy in the output folder rather than the bundled original, so edits
                 // land in the file later read by the generators.
@@ -71,7 +71,7 @@ namespace FenvaTo.GenerateConfirmations
             }
 
             // With no template selected, or when its copy failed, there is nothing to read.
-            if (!this.DoConfirmGenerationTask())
+            if (!this.CopyTemplate())
             {
                 return;
             }
@@ -97,20 +97,19 @@ namespace FenvaTo.GenerateConfirmations
             }
 
             // create new temp sheet
-            Microsoft.Office.Interop.Excel.Worksheet temp_ws =
+            Microsoft.Office.Interop.Excel.Worksheet lastSheet =
                 (Microsoft.Office.Interop.Excel.Worksheet)excel.ActiveWorkbook
                 .Sheets[excel.ActiveWorkbook.Sheets.Count];
             // The new sheet is added after the current last sheet, so generated sheets go to the
             // end of the workbook.
-            Microsoft.Office.Interop.Excel.Worksheet t_ws =
+            Microsoft.Office.Interop.Excel.Worksheet mainSheet =
                 (Microsoft.Office.Interop.Excel.Worksheet)excel.ActiveWorkbook.Sheets.Application.Worksheets
-                .Add(System.Type.Missing, temp_ws, Type.Missing, Type.Missing)
-                ;
+                .Add(Type.Missing, lastSheet, Type.Missing, Type.Missing);
 
-            t_ws.Name = StringTable.GetString62(); // sheetName
+            mainSheet.Name = StringTable.GetString62(); // sheetName
 
             // write header
-            t_ws.Cells[1, 1] = StringTable.GetString63();
+            mainSheet.Cells[1, 1] = StringTable.GetString63();
 
             // Column 1 holds the header key, so placeholders equal to it are skipped and the rest
             // are packed from column 2 with no gaps: keys {a, GetString63, b} give a in column 2
@@ -120,7 +119,7 @@ namespace FenvaTo.GenerateConfirmations
             {
                 if (keys[j] != StringTable.GetString63())
                 {
-                    t_ws.Cells[1, valid_cnt + 2] = keys[j];
+                    mainSheet.Cells[1, valid_cnt + 2] = keys[j];
                     valid_cnt++;
                 }
             }
@@ -144,24 +143,23 @@ namespace FenvaTo.GenerateConfirmations
                 }
 
                 // create new temp sheet
-                Microsoft.Office.Interop.Excel.Worksheet t =
+                Microsoft.Office.Interop.Excel.Worksheet previousSheet =
                     (Microsoft.Office.Interop.Excel.Worksheet)excel.ActiveWorkbook
                     .Sheets[excel.ActiveWorkbook.Sheets.Count];
-                Microsoft.Office.Interop.Excel.Worksheet t_ws0 =
+                Microsoft.Office.Interop.Excel.Worksheet tableSheet =
                     (Microsoft.Office.Interop.Excel.Worksheet)excel.ActiveWorkbook.Sheets.Application.Worksheets
-                    .Add(System.Type.Missing, t, Type.Missing, Type.Missing)
-                    ;
+                    .Add(Type.Missing, previousSheet, Type.Missing, Type.Missing);
 
                 // Two tables whose titles convert to the same sheet name end up with the later one
                 // replacing the earlier sheet.
-                t_ws0.Name = valid_key; // sheetName
+                tableSheet.Name = valid_key; // sheetName
 
                 // write header
-                t_ws0.Cells[1, 1] = StringTable.GetString63();
+                tableSheet.Cells[1, 1] = StringTable.GetString63();
 
                 for (int j = 0; j < kv.Value.Count; j++)
                 {
-                    t_ws0.Cells[1, j + 2] = kv.Value[j];
+                    tableSheet.Cells[1, j + 2] = kv.Value[j];
                 }
             }
             this.DoStatusBarInfo(StringTable.GetString65(), false);
@@ -177,7 +175,7 @@ namespace FenvaTo.GenerateConfirmations
             }
 
             // Each document is copied from the template in the output folder, so it must be there.
-            if (!this.DoConfirmGenerationTask())
+            if (!this.CopyTemplate())
             {
                 return;
             }
@@ -231,10 +229,10 @@ namespace FenvaTo.GenerateConfirmations
                 File.Copy(src, dest);
 
 
-                var app = Marshal.GetTypeFromCLSID(new Guid(StringTable.GetString71()));
+                var wordType = Marshal.GetTypeFromCLSID(new Guid(StringTable.GetString71()));
                 // A separate Word instance is started and quit per row, so one document's state
                 // cannot carry into the next.
-                Microsoft.Office.Interop.Word._Application word = (Microsoft.Office.Interop.Word._Application)Activator.CreateInstance(app);
+                Microsoft.Office.Interop.Word._Application word = (Microsoft.Office.Interop.Word._Application)Activator.CreateInstance(wordType);
 
                 try
                 {
@@ -259,8 +257,8 @@ namespace FenvaTo.GenerateConfirmations
                             {
                                 // Only the rows whose column 1 equals this row's key are taken, which
                                 // links table rows to the main row.
-                                string[,] _values = ExcelHelper.FilterRowsByValue(sheet, 1, keyValuePair.Key);
-                                values.Add(kv.Value, _values);
+                                string[,] tableRows = ExcelHelper.FilterRowsByValue(sheet, 1, keyValuePair.Key);
+                                values.Add(kv.Value, tableRows);
                             }
                         }
                     }
@@ -269,13 +267,13 @@ namespace FenvaTo.GenerateConfirmations
                     WordHelper.FillTables(doc, values);
 
                     // replace structured contents
-                    Dictionary<string, string> files = new Dictionary<string, string>
+                    Dictionary<string, string> markers = new Dictionary<string, string>
                     {
                         {StringTable.GetString74(), StringTable.GetString1()},
                     };
                     // Runs after FillTables so that markers inside the copied table rows are replaced
                     // as well.
-                    WordHelper.ReplacePlaceholders(doc, files, StringTable.GetString75(), StringTable.GetString75());
+                    WordHelper.ReplacePlaceholders(doc, markers, StringTable.GetString75(), StringTable.GetString75());
 
                     doc.Save();
 
@@ -303,7 +301,7 @@ namespace FenvaTo.GenerateConfirmations
         /// folder if needed. An existing copy is kept untouched, so user edits to it survive
         /// repeated calls. Returns false when the copy failed.
         /// </summary>
-        private bool DoConfirmGenerationTask(string fileName, string dstDir)
+        private bool CopyTemplate(string fileName, string dstDir)
         {
             try
             {
@@ -338,11 +336,11 @@ namespace FenvaTo.GenerateConfirmations
         /// Does nothing unless a template is selected, an output folder is set and the template
         /// name is non-empty. Returns whether the template's copy is in the output folder.
         /// </summary>
-        private bool DoConfirmGenerationTask()
+        private bool CopyTemplate()
         {
             if (templateComboBox.SelectedItem != null && !string.IsNullOrEmpty(outputPathText.Text) && !string.IsNullOrEmpty(this.GetWordFileName()))
             {
-                return this.DoConfirmGenerationTask(this.GetWordFileName(), outputPathText.Text);
+                return this.CopyTemplate(this.GetWordFileName(), outputPathText.Text);
             }
 
             return false;
@@ -356,17 +354,17 @@ namespace FenvaTo.GenerateConfirmations
         {
             if (templateComboBox.SelectedItem != null)
             {
-                string tag = ((ComboBoxItem)templateComboBox.SelectedItem).Content.ToString();
-                string src = StringTable.GetString1();
-                if (tag == StringTable.GetString80())
+                string caption = ((ComboBoxItem)templateComboBox.SelectedItem).Content.ToString();
+                string fileName = StringTable.GetString1();
+                if (caption == StringTable.GetString80())
                 {
-                    src = StringTable.GetString81();
+                    fileName = StringTable.GetString81();
                 }
-                else if (tag == StringTable.GetString82())
+                else if (caption == StringTable.GetString82())
                 {
-                    src = StringTable.GetString83();
+                    fileName = StringTable.GetString83();
                 }
-                return src;
+                return fileName;
             }
             else
             {
