@@ -18,21 +18,21 @@ namespace DocumentStyles
         public static ObservableCollection<StyleManager.StyleInfo> GetWordStyles(BackgroundWorker bw, int min, int max)
         {
             // get document
-            Document _doc = HostContext.GetAddIn().Application.ActiveDocument;
+            Document doc = HostContext.GetAddIn().Application.ActiveDocument;
 
             HashSet<string> usedStyles = new HashSet<string>();
 
-            int paragraphsTotal = _doc.Paragraphs.Count;
+            int paragraphsTotal = doc.Paragraphs.Count;
             int middle = min + (max - min) / 2;
 
             float barValue = min;
             bw?.ReportProgress((int)Math.Floor(barValue));
 
-            float percentage = (float)(middle - min) / (float)(paragraphsTotal);
+            float percentage = (float)(middle - min) / paragraphsTotal;
             int count = 0;
 
             // Paragraphs
-            foreach (Paragraph paragraph in _doc.Paragraphs)
+            foreach (Paragraph paragraph in doc.Paragraphs)
             {
                 if (bw != null && bw.CancellationPending == true)
                 {
@@ -58,7 +58,7 @@ namespace DocumentStyles
             usedStyles.UnionWith(otherStyles);
 
             ObservableCollection<StyleManager.StyleInfo> styles = new ObservableCollection<StyleManager.StyleInfo>();
-            foreach (Microsoft.Office.Interop.Word.Style style in _doc.Styles)
+            foreach (Microsoft.Office.Interop.Word.Style style in doc.Styles)
             {
                 styles.Add(new StyleManager.StyleInfo
                 {
@@ -78,14 +78,14 @@ namespace DocumentStyles
         public static List<StyleManager.StyleInfo> DeleteStyles(List<StyleManager.StyleInfo> styles, BackgroundWorker bw, int min, int max)
         {
             // get document
-            Document _doc = HostContext.GetAddIn().Application.ActiveDocument;
+            Document doc = HostContext.GetAddIn().Application.ActiveDocument;
 
             List<StyleManager.StyleInfo> remainingStyles = new List<StyleManager.StyleInfo>();
 
             float barValue = min;
             bw?.ReportProgress((int)Math.Floor(barValue));
 
-            float percentage = (float)(max - min) / (float)(styles.Count);
+            float percentage = (float)(max - min) / styles.Count;
             int count = 0;
 
             foreach (StyleManager.StyleInfo styleInfo in styles)
@@ -101,7 +101,7 @@ namespace DocumentStyles
 
                 try
                 {
-                    _doc.Styles[styleInfo.StyleName].Delete();
+                    doc.Styles[styleInfo.StyleName].Delete();
                 }
                 catch (COMException)
                 {

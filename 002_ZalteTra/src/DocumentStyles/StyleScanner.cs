@@ -16,16 +16,16 @@ namespace DocumentStyles
         public static HashSet<string> CollectStyleNames(BackgroundWorker bw, int min, int max)
         {
             // get document
-            Document _doc = HostContext.GetAddIn().Application.ActiveDocument;
+            Document doc = HostContext.GetAddIn().Application.ActiveDocument;
 
             HashSet<string> usedStyles = new HashSet<string>();
 
             // get total elements count
-            int tablesTotal = _doc.Tables.Count;
-            int inlineShapesTotal = _doc.InlineShapes.Count;
-            int shapesTotal = _doc.Shapes.Count;
-            int sectionsTotal = _doc.Sections.Count;
-            int commentsTotal = _doc.Comments.Count;
+            int tablesTotal = doc.Tables.Count;
+            int inlineShapesTotal = doc.InlineShapes.Count;
+            int shapesTotal = doc.Shapes.Count;
+            int sectionsTotal = doc.Sections.Count;
+            int commentsTotal = doc.Comments.Count;
             int total = tablesTotal + inlineShapesTotal + shapesTotal + sectionsTotal + commentsTotal;
 
             float barValue = min;
@@ -35,12 +35,12 @@ namespace DocumentStyles
             // min 0, max 100 and 40 elements give 2.5 per element, so after 3 elements the bar
             // reports floor(7.5) = 7. When total is zero no loop runs, so this value is never used
             // and only max is reported at the end.
-            float percentage = (float)(max - min) / (float)(total);
+            float percentage = (float)(max - min) / total;
             int count = 0;
 
             // check worddocument and get styles
             // Ranges
-            foreach (Table table in HostContext.GetAddIn().Application.ActiveDocument.Tables)
+            foreach (Table table in doc.Tables)
             {
                 if (bw != null && bw.CancellationPending == true)
                 {
@@ -71,7 +71,7 @@ namespace DocumentStyles
 
             // InlineShapes
             count = 0;
-            foreach (Microsoft.Office.Interop.Word.InlineShape inlineShape in _doc.InlineShapes)
+            foreach (Microsoft.Office.Interop.Word.InlineShape inlineShape in doc.InlineShapes)
             {
                 if (bw != null && bw.CancellationPending == true)
                 {
@@ -94,8 +94,7 @@ namespace DocumentStyles
                         Microsoft.Office.Interop.Word.Style s = character.Style;
                         if (s != null)
                         {
-                            string styleName = s.NameLocal;
-                            usedStyles.Add(styleName);
+                            usedStyles.Add(s.NameLocal);
                         }
                     }
                 }
@@ -103,7 +102,7 @@ namespace DocumentStyles
 
             // Shapes
             count = 0;
-            foreach (Microsoft.Office.Interop.Word.Shape shape in _doc.Shapes)
+            foreach (Microsoft.Office.Interop.Word.Shape shape in doc.Shapes)
             {
                 if (bw != null && bw.CancellationPending == true)
                 {
@@ -126,8 +125,7 @@ namespace DocumentStyles
                             Microsoft.Office.Interop.Word.Style s = character.Style;
                             if (s != null)
                             {
-                                string styleName = s.NameLocal;
-                                usedStyles.Add(styleName);
+                                usedStyles.Add(s.NameLocal);
                             }
                         }
                     }
@@ -136,7 +134,7 @@ namespace DocumentStyles
 
             // Sections
             count = 0;
-            foreach (Section section in _doc.Sections)
+            foreach (Section section in doc.Sections)
             {
                 if (bw != null && bw.CancellationPending == true)
                 {
@@ -153,8 +151,7 @@ namespace DocumentStyles
                     Microsoft.Office.Interop.Word.Style s = character.Style;
                     if (s != null)
                     {
-                        string styleName = s.NameLocal;
-                        usedStyles.Add(styleName);
+                        usedStyles.Add(s.NameLocal);
                     }
                 }
 
@@ -163,15 +160,14 @@ namespace DocumentStyles
                     Microsoft.Office.Interop.Word.Style s = character.Style;
                     if (s != null)
                     {
-                        string styleName = s.NameLocal;
-                        usedStyles.Add(styleName);
+                        usedStyles.Add(s.NameLocal);
                     }
                 }
             }
 
             // Comments
             count = 0;
-            foreach (Microsoft.Office.Interop.Word.Comment comment in _doc.Comments)
+            foreach (Microsoft.Office.Interop.Word.Comment comment in doc.Comments)
             {
                 if (bw != null && bw.CancellationPending == true)
                 {
@@ -186,8 +182,7 @@ namespace DocumentStyles
                     Microsoft.Office.Interop.Word.Style s = character.Style;
                     if (s != null)
                     {
-                        string styleName = s.NameLocal;
-                        usedStyles.Add(styleName);
+                        usedStyles.Add(s.NameLocal);
                     }
                 }
             }
@@ -197,8 +192,7 @@ namespace DocumentStyles
             {
                 // Removing "_Char" makes a name with that suffix and the same name without it
                 // count as one entry in the returned set.
-                string s = style.Replace("_Char", "");
-                styles.Add(s);
+                styles.Add(style.Replace("_Char", ""));
             }
             // Reports max explicitly, because the truncated running sum can stop below max.
             bw?.ReportProgress(max, "Завантаження завершено.");
