@@ -26,9 +26,9 @@ namespace ZalteTra.Knowledge
 
 		private async Task InitializeWebView2()
 		{
-			string str = StringTable.LoadString59();
+			string userDataFolder = StringTable.LoadString59();
 			// The user data folder comes from the string table; the other arguments are left null.
-			CoreWebView2Environment coreWebView2Environment = await CoreWebView2Environment.CreateAsync(null, str, null);
+			CoreWebView2Environment coreWebView2Environment = await CoreWebView2Environment.CreateAsync(null, userDataFolder, null);
 			await WebView.EnsureCoreWebView2Async(coreWebView2Environment);
 		}
 

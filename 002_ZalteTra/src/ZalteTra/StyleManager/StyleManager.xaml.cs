@@ -120,7 +120,7 @@ namespace ZalteTra.StyleManager
         /// </summary>
         private void RefreshButton_Click(object sender, RoutedEventArgs e)
         {
-            btnEnabled(false);
+            SetButtonsEnabled(false);
 
             Styles.Clear();
 
@@ -198,8 +198,8 @@ namespace ZalteTra.StyleManager
             ShowError(e);
             // The filter is applied again after a scan because the collection instance was
             // replaced, and a filter belongs to the default view of a specific collection.
-            FileterStyles();
-            btnEnabled(true);
+            FilterStyles();
+            SetButtonsEnabled(true);
             return;
         }
 
@@ -216,7 +216,7 @@ namespace ZalteTra.StyleManager
                 // collection stays unchanged.
                 Styles.Remove(Styles.FirstOrDefault(x => x.StyleName == styleName));
             }
-            btnEnabled(true);
+            SetButtonsEnabled(true);
             return;
         }
 
@@ -242,7 +242,7 @@ namespace ZalteTra.StyleManager
                 return;
             }
 
-            btnEnabled(false);
+            SetButtonsEnabled(false);
             bw = new BackgroundWorker();
             bw.WorkerReportsProgress = true;
 
@@ -262,7 +262,7 @@ namespace ZalteTra.StyleManager
             }
         }
 
-        private void btnEnabled(bool isEnabled)
+        private void SetButtonsEnabled(bool isEnabled)
         {
             builtInCheckBox.IsEnabled = isEnabled;
             scanButton.IsEnabled = isEnabled;
@@ -278,15 +278,15 @@ namespace ZalteTra.StyleManager
 
         private void ShowCheckBoxChecked(object sender, RoutedEventArgs e)
         {
-            FileterStyles();
+            FilterStyles();
         }
 
         private void ShowCheckBoxUnchecked(object sender, RoutedEventArgs e)
         {
-            FileterStyles();
+            FilterStyles();
         }
 
-        private void FileterStyles()
+        private void FilterStyles()
         {
             // Assigning Filter refreshes the view, so the checkbox handlers need no explicit
             // Refresh call.
