@@ -243,8 +243,8 @@ namespace FenvaTo.RecognizeWaybill
             {
                 if(taskGrid.SelectedItem is RecognizeTaskItem selectItem)
                 {
-                    ImageFormContainer ImageFormContainer=new ImageFormContainer(selectItem.FilePath);
-                    ImageFormContainer.Show();
+                    ImageFormContainer imageForm=new ImageFormContainer(selectItem.FilePath);
+                    imageForm.Show();
                 }
             }
             else
