@@ -40,7 +40,7 @@ namespace DocumentStyles
 
             // check worddocument and get styles
             // Ranges
-            foreach (Table table in doc.Tables)
+            foreach (Table table in HostContext.GetAddIn().Application.ActiveDocument.Tables)
             {
                 if (bw != null && bw.CancellationPending == true)
                 {
